@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Ports;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Xunit;
@@ -27,6 +28,14 @@ namespace SerialInit
             Console.SetOut(output);
             Assembly.Load("SerialPortConfig").EntryPoint.Invoke(null, new object[] { args });
             return output.ToString();
+        }
+
+        [Fact]
+        public void NoArgumentsListsEachPortOnItsOwnLine()
+        {
+            string output = Run();
+            Assert.Contains("/dev/ttyS0" + Environment.NewLine, output);
+            Assert.Equal(String.Concat(Array.ConvertAll(SerialPort.GetPortNames(), port => port + Environment.NewLine)), output);
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace SerialInit
                     string[] ports = SerialPort.GetPortNames();
                     foreach (string port in ports)
                     {
-                        Console.Write(port);
+                        Console.Write(port + Environment.NewLine);
                     }
                     
 
