@@ -13,12 +13,12 @@ namespace SerialInit
         static extern int openpty(out int master, out int slave, IntPtr name, IntPtr termp, IntPtr winp);
         [DllImport("libc")]
         static extern int tcgetattr(int fd, uint[] termios);
-        int master, slave;
+        int master;
         string portName;
 
         public ProgramTests()
         {
-            openpty(out master, out slave, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
+            openpty(out master, out int slave, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
             portName = "/proc/self/fd/" + slave;
         }
 
